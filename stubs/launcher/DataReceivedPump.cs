@@ -1,0 +1,86 @@
+// Stand-in for SerialPort.DataReceived, which Mono never raises on Linux. Every ~30 ms it looks at
+// each open SerialPort field of each open form, and when BytesToRead is above 0 and unchanged since
+// the look before, raises the event through Mono's internal SerialPort.OnDataReceived. It never
+// reads a port itself, so a thread blocked in ReadByte or ReadTo takes its bytes first, as on
+// Windows.
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace win_iap_ymodem.Stubs
+{
+    public static class DataReceivedPump
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static readonly MethodInfo onDataReceived = typeof(SerialPort).GetMethod(
+            "OnDataReceived", Any, null, new[] { typeof(SerialDataReceivedEventArgs) }, null);
+        static readonly ConstructorInfo newEventArgs = typeof(SerialDataReceivedEventArgs).GetConstructor(
+            Any, null, new[] { typeof(SerialData) }, null);
+
+        static Thread thread;
+
+        public static void Start()
+        {
+            lock (typeof(DataReceivedPump))
+            {
+                if (thread != null) return;
+                thread = new Thread(Run) { IsBackground = true };
+                thread.Start();
+            }
+        }
+
+        static void Run()
+        {
+            var lastCount = new Dictionary<SerialPort, int>();
+            while (true)
+            {
+                Thread.Sleep(30);
+                foreach (SerialPort port in OpenPorts())
+                {
+                    try
+                    {
+                        int count = port.BytesToRead;
+                        int before;
+                        if (count > 0 && lastCount.TryGetValue(port, out before) && before == count)
+                        {
+                            onDataReceived.Invoke(port, new[] { newEventArgs.Invoke(new object[] { SerialData.Chars }) });
+                            count = 0;
+                        }
+                        lastCount[port] = count;
+                    }
+                    catch (Exception)
+                    {
+                        // The port was closed between the look and the read.
+                        lastCount.Remove(port);
+                    }
+                }
+            }
+        }
+
+        static List<SerialPort> OpenPorts()
+        {
+            var ports = new List<SerialPort>();
+            try
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    foreach (FieldInfo field in form.GetType().GetFields(Any).Where(f => f.FieldType == typeof(SerialPort)))
+                    {
+                        var port = (SerialPort)field.GetValue(form);
+                        if (port != null && port.IsOpen) ports.Add(port);
+                    }
+                }
+            }
+            catch (InvalidOperationException)
+            {
+                // A form opened or closed while the list was read; the next look sees it.
+            }
+            return ports;
+        }
+    }
+}
