@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
-using win_iap_ymodem;
+using win_iap_ymodem.Stubs;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,8 +13,9 @@ using Xunit;
 namespace win_iap_ymodem.Tests
 {
     /// <summary>
-    /// Shows a Form1 on a UI thread of its own and hands it to the test body. Message boxes, which
-    /// block under Mono, are closed as they open and their texts kept in Boxes.
+    /// Shows a Form1 on a UI thread of its own and hands it to the test body, with the stubs'
+    /// DataReceivedPump running as in the launcher. Message boxes, which block under Mono, are closed
+    /// as they open and their texts kept in Boxes.
     /// </summary>
     public sealed class FormRunner
     {
@@ -26,6 +27,7 @@ namespace win_iap_ymodem.Tests
         public static void Run(Action<FormRunner> body)
         {
             Exception error = null;
+            DataReceivedPump.Start();
             var thread = new Thread(() =>
             {
                 var runner = new FormRunner { Form = new Form1() };
@@ -79,6 +81,21 @@ namespace win_iap_ymodem.Tests
             }
         }
 
+        /// <summary>Picks a file as the dialog's OK does.</summary>
+        public void Choose(string path)
+        {
+            Get<OpenFileDialog>("openFileDialog1").FileName = path;
+            Call("openFileDialog1_FileOk", new System.ComponentModel.CancelEventArgs());
+        }
+
+        /// <summary>Selects the stand-in's port, as listed at load, and opens it.</summary>
+        public void Open(DeviceStandIn device)
+        {
+            var ports = Get<ComboBox>("cbx_Port");
+            ports.SelectedIndex = ports.Items.IndexOf(device.ToolPort);
+            Call("btn_Port_Click");
+        }
+
         /// <summary>Types one key into a box through its KeyPress handler; true when it is taken.</summary>
         public bool Type(string handler, string box, char key)
         {
@@ -86,6 +103,12 @@ namespace win_iap_ymodem.Tests
             Call(handler, e);
             if (!e.Handled) Get<TextBox>(box).AppendText(key.ToString());
             return !e.Handled;
+        }
+
+        /// <summary>Types a line into the log box and presses Enter.</summary>
+        public void TypeLine(string line)
+        {
+            foreach (char key in line + "\r") Type("tbx_show_KeyPress", "tbx_show", key);
         }
 
         /// <summary>Keeps the UI thread's messages moving until the condition holds or time runs out.</summary>

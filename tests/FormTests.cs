@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -17,12 +16,6 @@ namespace win_iap_ymodem.Tests
             });
         }
 
-        static void Choose(FormRunner ui, string path)
-        {
-            ui.Get<OpenFileDialog>("openFileDialog1").FileName = path;
-            ui.Call("openFileDialog1_FileOk", new CancelEventArgs());
-        }
-
         [Fact]
         public void ChoosingABinShowsItsPathAndSize()
         {
@@ -30,7 +23,7 @@ namespace win_iap_ymodem.Tests
             File.WriteAllBytes(bin, new byte[2500]);
             FormRunner.Run(ui =>
             {
-                Choose(ui, bin);
+                ui.Choose(bin);
                 Assert.Equal(bin, ui.Text("txb_FilePath"));
                 Assert.Contains("文件大小: 2500", ui.Text("tbx_show"));
             });
@@ -43,7 +36,7 @@ namespace win_iap_ymodem.Tests
             File.WriteAllLines(hex, new[] { ":020000040800F2", ":0400000001020304F2", ":02000800AABB91", ":00000001FF" });
             FormRunner.Run(ui =>
             {
-                Choose(ui, hex);
+                ui.Choose(hex);
                 Assert.Contains("文件转换完成", ui.Text("tbx_show"));
             });
             Assert.Equal(new byte[] { 1, 2, 3, 4, 0xFF, 0xFF, 0xFF, 0xFF, 0xAA, 0xBB }, File.ReadAllBytes(Path.ChangeExtension(hex, ".bin")));
@@ -56,7 +49,7 @@ namespace win_iap_ymodem.Tests
             File.WriteAllLines(hex, new[] { ":0400000001020304F3", ":00000001FF" });
             FormRunner.Run(ui =>
             {
-                Choose(ui, hex);
+                ui.Choose(hex);
                 Assert.Contains("文件转换失败", ui.Text("tbx_show"));
             });
             Assert.False(File.Exists(Path.ChangeExtension(hex, ".bin")));
