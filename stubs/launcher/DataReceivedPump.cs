@@ -2,7 +2,8 @@
 // each open SerialPort field of each open form, and when BytesToRead is above 0 and unchanged since
 // the look before, raises the event through Mono's internal SerialPort.OnDataReceived. It never
 // reads a port itself, so a thread blocked in ReadByte or ReadTo takes its bytes first, as on
-// Windows.
+// Windows. The event is raised on the form's own thread: Mono's TextBox, unlike Windows', breaks
+// when another thread appends to it while it paints.
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -40,31 +41,45 @@ namespace win_iap_ymodem.Stubs
             while (true)
             {
                 Thread.Sleep(30);
-                foreach (SerialPort port in OpenPorts())
+                foreach (var open in OpenPorts())
                 {
+                    SerialPort port = open.Item2;
                     try
                     {
                         int count = port.BytesToRead;
                         int before;
                         if (count > 0 && lastCount.TryGetValue(port, out before) && before == count)
                         {
-                            onDataReceived.Invoke(port, new[] { newEventArgs.Invoke(new object[] { SerialData.Chars }) });
+                            Raise(open.Item1, port);
                             count = 0;
                         }
                         lastCount[port] = count;
                     }
                     catch (Exception)
                     {
-                        // The port was closed between the look and the read.
+                        // The port or its form was closed between the look and the event.
                         lastCount.Remove(port);
                     }
                 }
             }
         }
 
-        static List<SerialPort> OpenPorts()
+        static void Raise(Form form, SerialPort port)
         {
-            var ports = new List<SerialPort>();
+            var args = newEventArgs.Invoke(new object[] { SerialData.Chars });
+            IAsyncResult raised = form.BeginInvoke(new Action(() =>
+            {
+                if (port.IsOpen) onDataReceived.Invoke(port, new[] { args });
+            }));
+            // Waits while the form's thread is busy, as in erase, but not for a form that is gone.
+            while (!raised.AsyncWaitHandle.WaitOne(100) && !form.IsDisposed)
+            {
+            }
+        }
+
+        static List<Tuple<Form, SerialPort>> OpenPorts()
+        {
+            var ports = new List<Tuple<Form, SerialPort>>();
             try
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -72,7 +87,7 @@ namespace win_iap_ymodem.Stubs
                     foreach (FieldInfo field in form.GetType().GetFields(Any).Where(f => f.FieldType == typeof(SerialPort)))
                     {
                         var port = (SerialPort)field.GetValue(form);
-                        if (port != null && port.IsOpen) ports.Add(port);
+                        if (port != null && port.IsOpen) ports.Add(Tuple.Create(form, port));
                     }
                 }
             }
