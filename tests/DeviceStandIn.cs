@@ -47,6 +47,15 @@ namespace win_iap_ymodem.Tests
             get { lock (lines) return string.Join("\n", lines); }
         }
 
+        /// <summary>Writes bytes to the tool as if the device had sent them.</summary>
+        public void Send(params byte[] bytes)
+        {
+            using (var port = new FileStream(Path.Combine(Dir, "device"), FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+            {
+                port.Write(bytes, 0, bytes.Length);
+            }
+        }
+
         public bool WaitFor(string text, int milliseconds = 5000)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
