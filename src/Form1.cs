@@ -261,6 +261,7 @@ namespace win_iap_ymodem
         private void updateFileThread()
         {
             YmodemUpdateFile(txb_FilePath.Text);
+            serialPort1.DataReceived += serialPort1_DataReceived;
         }
         private void btn_Update_Click(object sender, EventArgs e)
         {
@@ -288,11 +289,9 @@ namespace win_iap_ymodem
             }
             catch {
                 MessageBox.Show("后台下载失败");
-            }
-            finally
-            {
-                // The handler is re-attached as soon as the thread is started, whether or not the
-                // 'C' arrived.
+                // Without the 'C' there is no transfer, so the handler is re-attached here. After
+                // a start, updateFileThread re-attaches it once the transfer has read its last
+                // reply, so DataReceived cannot take the ACKs meant for it.
                 serialPort1.DataReceived += serialPort1_DataReceived;
             }
 

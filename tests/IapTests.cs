@@ -1,6 +1,8 @@
+using System.ComponentModel;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -10,6 +12,16 @@ namespace win_iap_ymodem.Tests
     {
         static readonly byte[] Firmware = Enumerable.Range(0, 2500).Select(i => (byte)(i * 7 + 3)).ToArray();
 
+        const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        /// <summary>Whether Form1's DataReceived handler is attached; Mono keeps it in Component.Events.</summary>
+        static bool Listening(FormRunner ui)
+        {
+            var port = ui.Get<SerialPort>("serialPort1");
+            var events = (EventHandlerList)typeof(Component).GetProperty("Events", Own).GetValue(port);
+            return events[typeof(SerialPort).GetField("data_received", Own).GetValue(port)] != null;
+        }
+
         static void Update(FormRunner ui, DeviceStandIn device, string packet)
         {
             string bin = Path.Combine(device.Dir, "app.bin");
@@ -17,9 +29,13 @@ namespace win_iap_ymodem.Tests
             ui.Open(device);
             ui.Get<ComboBox>("cbx_PageSize").Text = packet;
             ui.Choose(bin);
+            Assert.True(Listening(ui));
             ui.Call("btn_Update_Click");
+            // DataReceived would take the ACKs the transfer thread waits for.
+            Assert.False(Listening(ui));
             Assert.True(ui.WaitFor(() => ui.Text("tbx_show").Contains("File transfer is succesful")), ui.Text("tbx_show"));
             Assert.True(device.WaitFor("stored app.bin, 2500 bytes"), device.Output);
+            Assert.True(ui.WaitFor(() => Listening(ui)));
         }
 
         [Fact]
