@@ -1110,7 +1110,8 @@ namespace win_iap_ymodem
                         {
                             if (CheckIfError(buffer2))
                             {
-                                var statusHex = BinaryConverterHelper.Byty2Hex(buffer2[4]);
+                                // The code is the last frame's byte 4, the one before its check byte.
+                                var statusHex = BinaryConverterHelper.Byty2Hex(buffer2[buffer2.Length - 2]);
                                 ButMark.AppendText(string.Format("[{0}] 测量出错，错误码：[{1}] \r\n", DateTime.Now.ToString("HH:mm:ss fff"), BinaryConverterHelper.Hex2Decimal(statusHex)));
                                 IsCanSend = true;
                                 ReciveData.Clear();
@@ -1996,7 +1997,7 @@ namespace win_iap_ymodem
             {
                 int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(hexStr[2]));
                 var data = hexStr.Skip(3 + lenth).Take(hexStr.Length - 3 - lenth).ToArray();
-                return CheckIfComplete(data);
+                return CheckIfError(data);
             }
 
             return false;

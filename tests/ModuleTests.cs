@@ -177,6 +177,22 @@ namespace win_iap_ymodem.Tests
         }
 
         [Fact]
+        public void ATareErrorReadTogetherWithAProgressFrameIsShownWithItsCode()
+        {
+            using (var device = new DeviceStandIn())
+            {
+                FormRunner.Run(ui =>
+                {
+                    ui.Open(device);
+                    ui.Form.CurCmdType = CmdType.去皮重;
+                    device.Send(0xA5, 0x5A, 0x03, 0x64, 0x32, 0x99, 0xA5, 0x5A, 0x03, 0xC8, 0x02, 0xCD);
+                    Assert.True(ui.WaitFor(() => Result(ui).Contains("测量出错，错误码：[2]")), Result(ui));
+                    Assert.DoesNotContain("进度", Result(ui));
+                });
+            }
+        }
+
+        [Fact]
         public void AReplySplitAcrossReadsIsDecodedOnceWholeAndABadCheckByteIsNot()
         {
             using (var device = new DeviceStandIn())
