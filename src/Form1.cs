@@ -2057,6 +2057,12 @@ namespace win_iap_ymodem
 
         private void ButDemarcate_Click(object sender, EventArgs e)
         {
+            // An empty box or a lone '.' is refused before the handler is detached.
+            if (!float.TryParse(TBoxMark.Text, out _))
+            {
+                MessageBox.Show("标定值不合法！");
+                return;
+            }
             serialPort1.DataReceived -= serialPort1_DataReceived;
 
             // The calibration mass is sent in tenths of a kg: 50 becomes 500 = 0x01F4, sent as 01

@@ -142,13 +142,15 @@ namespace win_iap_ymodem.Tests
         }
 
         [Fact]
-        public void WeightCalibrationSetsTheScaleAndRefusesZero()
+        public void WeightCalibrationSetsTheScaleAndRefusesBadValues()
         {
             using (var device = new DeviceStandIn())
             {
                 FormRunner.Run(ui =>
                 {
                     ui.Open(device);
+                    ui.Call("ButDemarcate_Click");
+                    Assert.Equal(new[] { "标定值不合法！" }, ui.Boxes);
                     ui.Get<TextBox>("TBoxMark").Text = "50";
                     Press(ui, "ButDemarcate_Click", "标定完成");
                     Assert.Contains("当前标定结果:[50.0kg]", Result(ui));
