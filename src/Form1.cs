@@ -135,10 +135,11 @@ namespace win_iap_ymodem
 
             if (path == ".hex")
             {
-                // A .hex file is converted by HexToBin, but the path kept and shown is still the
-                // one picked.
+                // A .hex file is converted by HexToBin, and the .bin written beside it is the path
+                // kept and shown. When the conversion fails the .hex path stays.
                 if (HexToBin.convertHexToBin(filePath) == true)
                 {
+                    filePath = Path.ChangeExtension(filePath, ".bin");
                     tbx_show.AppendText("> 文件转换完成!\r\n");
                 }
                 else
@@ -153,6 +154,7 @@ namespace win_iap_ymodem
             FileStream f = new FileStream(filePath, FileMode.Open, FileAccess.Read);
             // fsLen is only displayed; the transfer reads the length again from its own stream.
             fsLen = (int)f.Length; 
+            f.Close();
             tbx_show.AppendText("文件大小: " + fsLen.ToString() + "\r\n");
 
         }
@@ -186,22 +188,23 @@ namespace win_iap_ymodem
             }
             else
             {
-                ButPeelHeavy.Enabled = true;
-                ButTestFat.Enabled = true;
-                ButWeigh.Enabled = true;
-                ButDemarcate.Enabled = true;
                 // The open is skipped when no ports were listed.
                 if (cbx_Port.Items.Count == 0) return;
 
-                // int.Parse throws on non-numeric baud text.
-                int bps = int.Parse(cbx_Baud.Text);
-                serialPort1.PortName = cbx_Port.Text;
-                serialPort1.BaudRate = bps;
                 try
                 {
+                    // Non-numeric baud text, an empty port name and a failed open all land in the
+                    // catch, and the measuring buttons are enabled only once the port is open.
+                    int bps = int.Parse(cbx_Baud.Text);
+                    serialPort1.PortName = cbx_Port.Text;
+                    serialPort1.BaudRate = bps;
                     serialPort1.Open();
                     this.btn_Port.Text = "关闭";
                     HasOpenPort = true;
+                    ButPeelHeavy.Enabled = true;
+                    ButTestFat.Enabled = true;
+                    ButWeigh.Enabled = true;
+                    ButDemarcate.Enabled = true;
                 }
                 catch (Exception)
                 {
@@ -265,8 +268,8 @@ namespace win_iap_ymodem
         }
         private void btn_Update_Click(object sender, EventArgs e)
         {
-            // Only a .bin path passes this test. txb_FilePath keeps the path picked in the dialog,
-            // so picking a .hex file fails here.
+            // Only a .bin path passes this test. A .hex file that failed to convert stays in
+            // txb_FilePath and fails here.
             if (!File.Exists(txb_FilePath.Text) || Path.GetExtension(txb_FilePath.Text) != ".bin")
             {
                 MessageBox.Show("请选择有效的bin文件", "提示");
@@ -551,7 +554,7 @@ namespace win_iap_ymodem
                 MessageBox.Show("请输入身高");
                 return;
             }
-            if (float.Parse(TBoxHeight.Text) > 300)
+            if (!float.TryParse(TBoxHeight.Text, out float height) || height > 300)
             {
                 MessageBox.Show("身高不合法！");
                 return;
@@ -568,7 +571,7 @@ namespace win_iap_ymodem
                 return;
             }
 
-            if (float.Parse(TBoxWeight.Text) > 200)
+            if (!float.TryParse(TBoxWeight.Text, out float weight) || weight > 200)
             {
                 MessageBox.Show("体重不合法！");
                 return;

@@ -47,6 +47,9 @@ namespace win_iap_ymodem.Tests
                 {
                     var port = ui.Get<SerialPort>("serialPort1");
                     Assert.Contains(device.ToolPort, ui.Get<ComboBox>("cbx_Port").Items.Cast<object>());
+                    ui.Call("btn_Port_Click");
+                    Assert.Equal(new[] { "打开失败" }, ui.Boxes);
+                    Assert.False(ui.Get<Button>("ButWeigh").Enabled);
                     ui.Open(device);
                     Assert.True(port.IsOpen);
                     Assert.Equal("关闭", ui.Text("btn_Port"));
@@ -82,7 +85,7 @@ namespace win_iap_ymodem.Tests
         }
 
         [Fact]
-        public void AHexPathInTheBoxGivesNoTransfer()
+        public void AChosenHexIsSentAsTheBinConvertedFromIt()
         {
             using (var device = new DeviceStandIn())
             {
@@ -93,9 +96,9 @@ namespace win_iap_ymodem.Tests
                     ui.Open(device);
                     ui.Choose(hex);
                     ui.Call("btn_Update_Click");
-                    Assert.Contains("请选择有效的bin文件", ui.Boxes);
+                    Assert.True(device.WaitFor("stored app.bin, 4 bytes"), device.Output);
                 });
-                Assert.DoesNotContain("line: update", device.Output);
+                Assert.Equal(new byte[] { 1, 2, 3, 4 }, File.ReadAllBytes(Path.Combine(device.Flash, "app.bin")));
             }
         }
 
