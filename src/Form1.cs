@@ -561,7 +561,7 @@ namespace win_iap_ymodem
             }
             // Height is sent in tenths of a cm, truncated. 168 becomes 1680 = 0x0690, sent as 06
             // 90, and 168.25 becomes 1682.
-            int heightTemp = (int)(float.Parse(TBoxHeight.Text) * 10);
+            int heightTemp = (int)(height * 10);
             //数据格式化
             cmd.Add(FormatStr(BinaryConverterHelper.Int2Hex(heightTemp), 4));
 
@@ -578,7 +578,7 @@ namespace win_iap_ymodem
             }
             // Weight is sent in tenths of a kg: 65.0 becomes 650 = 0x028A, sent as 02 8A. The 200
             // kg limit keeps it at most 2000 = 0x07D0, which fits in two bytes.
-            int weightTemp = (int)(float.Parse(TBoxWeight.Text) * 10);
+            int weightTemp = (int)(weight * 10);
 
             //数据格式化
             cmd.Add(FormatStr(BinaryConverterHelper.Int2Hex(weightTemp), 4));
@@ -2061,7 +2061,7 @@ namespace win_iap_ymodem
         private void ButDemarcate_Click(object sender, EventArgs e)
         {
             // An empty box or a lone '.' is refused before the handler is detached.
-            if (!float.TryParse(TBoxMark.Text, out _))
+            if (!float.TryParse(TBoxMark.Text, out float mark))
             {
                 MessageBox.Show("标定值不合法！");
                 return;
@@ -2070,7 +2070,7 @@ namespace win_iap_ymodem
 
             // The calibration mass is sent in tenths of a kg: 50 becomes 500 = 0x01F4, sent as 01
             // F4.
-            int markTemp = (int)(float.Parse(TBoxMark.Text.ToString()) * 10);
+            int markTemp = (int)(mark * 10);
 
             string valuesStr = FormatStr(BinaryConverterHelper.Int2Hex(markTemp), 4);
 
