@@ -286,7 +286,7 @@ namespace win_iap_ymodem
             {
                 // Blocks for up to 3 s waiting for the receiver's 'C'. ReadTo consumes the 'C', so
                 // the transfer starts straight with block 0, and a timeout lands in the catch.
-                string i = serialPort1.ReadTo("C");
+                serialPort1.ReadTo("C");
                 Thread updateThread = new Thread(updateFileThread);
                 updateThread.Start();
             }
@@ -652,9 +652,9 @@ namespace win_iap_ymodem
                 return;
             }
 
-            string valuesStr = FormatStr(BinaryConverterHelper.Int2Hex(Convert.ToInt32(value)), 4);
+            string valuesStr = FormatStr(BinaryConverterHelper.Int2Hex(value), 4);
 
-            string tempStr = valuesStr.Substring(0, 2) ?? "";
+            string tempStr = valuesStr.Substring(0, 2);
             tempStr += " " + valuesStr.Substring(2, 2);
 
             // Length 05 counts 03, 33, the two value bytes and the trailing byte.
@@ -763,7 +763,7 @@ namespace win_iap_ymodem
                     if (bytesRead != packetSize)
                     {
                         for (int i = bytesRead; i < packetSize; i++)
-                            data[i] = (byte)0x00;
+                            data[i] = 0x00;
                     }
 
                     ///准备包裹数据
@@ -1984,7 +1984,6 @@ namespace win_iap_ymodem
 
         private bool CheckIfError(byte[] hexStr)
         {
-            StringBuilder sb = new StringBuilder();
             if (CheckIfLongCmd(hexStr) == false)
             {
                 string cmdStr = BinaryConverterHelper.Byty2Hex(hexStr[3]).ToUpper();
@@ -2074,7 +2073,7 @@ namespace win_iap_ymodem
 
             string valuesStr = FormatStr(BinaryConverterHelper.Int2Hex(markTemp), 4);
 
-            string tempStr = valuesStr.Substring(0, 2) ?? "";
+            string tempStr = valuesStr.Substring(0, 2);
             tempStr += " " + valuesStr.Substring(2, 2);
 
             string cmd = $"A5 5A 05 03 3B {tempStr}";
