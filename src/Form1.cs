@@ -131,9 +131,9 @@ namespace win_iap_ymodem
         private void openFileDialog1_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
         {
             filePath = openFileDialog1.FileName;
-            string path = Path.GetExtension(filePath);
+            string extension = Path.GetExtension(filePath);
 
-            if (path == ".hex")
+            if (extension == ".hex")
             {
                 // A .hex file is converted by HexToBin, and the .bin written beside it is the path
                 // kept and shown. When the conversion fails the .hex path stays.
@@ -323,17 +323,17 @@ namespace win_iap_ymodem
                     // Two '@' in a row give an empty field, which is skipped.
                     if (n != "")
                     {
-                        int tt = System.Convert.ToInt32(n);
+                        int page = System.Convert.ToInt32(n);
                         // A page number at or above the total ends the loop.
-                        if (tt < progressBar1.Maximum)
+                        if (page < progressBar1.Maximum)
                         {
-                            this.progressBar1.Value = tt;
-                            tbx_show.AppendText("> 正在擦除 " + tt + " 页.\r\n");
+                            this.progressBar1.Value = page;
+                            tbx_show.AppendText("> 正在擦除 " + page + " 页.\r\n");
                         }
                         else
                         {
                             this.progressBar1.Value = progressBar1.Maximum;
-                            tbx_show.AppendText("> 正在擦除 " + tt + " 页.\r\n");
+                            tbx_show.AppendText("> 正在擦除 " + page + " 页.\r\n");
                             tbx_show.AppendText("> 擦除完成.\r\n");
                             break;
                         }
@@ -1876,19 +1876,19 @@ namespace win_iap_ymodem
         /// <summary>
         /// 校验
         /// </summary>
-        /// <param name="hexStr">接收到的数据</param>
+        /// <param name="buffer">接收到的数据</param>
         /// <returns></returns>
-        private bool CheckData(byte[] hexStr)
+        private bool CheckData(byte[] buffer)
         {
             // A frame is two header bytes, a length byte L at index 2, then L more bytes, so it
             // spans 3 + L bytes and its last byte is the check byte. Fewer than 4 bytes cannot
             // hold a header, a length and a body.
-            if (hexStr.Length < 4) return false;
-            int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(hexStr[2]));
+            if (buffer.Length < 4) return false;
+            int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(buffer[2]));
             // A frame that is still arriving fails here. DataReceived then returns without
             // clearing ReciveData, so later bytes are appended and the whole buffer is checked
             // again. For example, A5 5A 03 with only 64 00 received so far waits for the 67.
-            if (hexStr.Length < 3 + lenth) return false;
+            if (buffer.Length < 3 + lenth) return false;
 
             string content = string.Empty;
             string crcTemp = string.Empty;
@@ -1899,23 +1899,23 @@ namespace win_iap_ymodem
             {
                 if (i == 0)
                 {
-                    content = BinaryConverterHelper.Byty2Hex(hexStr[i]);
+                    content = BinaryConverterHelper.Byty2Hex(buffer[i]);
                     continue;
                 }
 
                 if (i < 2 + lenth)
                 {
-                    content += " " + BinaryConverterHelper.Byty2Hex(hexStr[i]);
+                    content += " " + BinaryConverterHelper.Byty2Hex(buffer[i]);
                 }
                 else
                 {
-                    crcTemp = BinaryConverterHelper.Byty2Hex(hexStr[i]);
+                    crcTemp = BinaryConverterHelper.Byty2Hex(buffer[i]);
                 }
             }
 
             if (CmdHelper.GetCrc(content) == crcTemp.Trim().ToUpper())
             {
-                if (hexStr.Length == 3 + lenth)
+                if (buffer.Length == 3 + lenth)
                 {
                     return true;
                 }
@@ -1924,7 +1924,7 @@ namespace win_iap_ymodem
                     // The bytes after the first frame are checked as further frames. The buffer
                     // passes only when it is a run of whole frames that all match, so one trailing
                     // partial frame makes the whole buffer wait.
-                    var data = hexStr.Skip(3 + lenth).Take(hexStr.Length - 3 - lenth).ToArray();
+                    var data = buffer.Skip(3 + lenth).Take(buffer.Length - 3 - lenth).ToArray();
                     return CheckData(data);
                 }
             }
@@ -1932,14 +1932,14 @@ namespace win_iap_ymodem
             return false;
         }
 
-        private bool CheckIfLongCmd(byte[] hexStr)
+        private bool CheckIfLongCmd(byte[] buffer)
         {
-            if (CheckData(hexStr) == false) return false;
-            int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(hexStr[2]));
+            if (CheckData(buffer) == false) return false;
+            int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(buffer[2]));
 
             // "Long" means the buffer holds more bytes than its first frame, which is at least two
             // frames back to back.
-            if (hexStr.Length > 3 + lenth)
+            if (buffer.Length > 3 + lenth)
             {
                 return true;
             }
@@ -1947,13 +1947,13 @@ namespace win_iap_ymodem
                 return false;
         }
 
-        private bool CheckIfComplete(byte[] hexStr)
+        private bool CheckIfComplete(byte[] buffer)
         {
             StringBuilder sb = new StringBuilder();
 
-            if (CheckIfLongCmd(hexStr) == false)
+            if (CheckIfLongCmd(buffer) == false)
             {
-                foreach (var val in hexStr)
+                foreach (var val in buffer)
                 {
                     sb.Append(" " + BinaryConverterHelper.Byty2Hex(val).ToUpper());
                 }
@@ -1971,10 +1971,10 @@ namespace win_iap_ymodem
             }
             else
             {
-                int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(hexStr[2]));
+                int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(buffer[2]));
                 // With several frames only the last one decides. Each earlier frame is skipped by
                 // its own length byte.
-                var data = hexStr.Skip(3 + lenth).Take(hexStr.Length - 3 - lenth).ToArray();
+                var data = buffer.Skip(3 + lenth).Take(buffer.Length - 3 - lenth).ToArray();
 
                 return CheckIfComplete(data);
             }
@@ -1982,11 +1982,11 @@ namespace win_iap_ymodem
             return false;
         }
 
-        private bool CheckIfError(byte[] hexStr)
+        private bool CheckIfError(byte[] buffer)
         {
-            if (CheckIfLongCmd(hexStr) == false)
+            if (CheckIfLongCmd(buffer) == false)
             {
-                string cmdStr = BinaryConverterHelper.Byty2Hex(hexStr[3]).ToUpper();
+                string cmdStr = BinaryConverterHelper.Byty2Hex(buffer[3]).ToUpper();
                 // A single frame whose byte 3 is C8 is an error reply, and byte 4 is shown as the
                 // error code. As with the completion check, a match switches CurCmdType to 称重.
                 if (cmdStr == "C8")
@@ -1997,8 +1997,8 @@ namespace win_iap_ymodem
             }
             else
             {
-                int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(hexStr[2]));
-                var data = hexStr.Skip(3 + lenth).Take(hexStr.Length - 3 - lenth).ToArray();
+                int lenth = BinaryConverterHelper.Hex2Decimal(BinaryConverterHelper.Byty2Hex(buffer[2]));
+                var data = buffer.Skip(3 + lenth).Take(buffer.Length - 3 - lenth).ToArray();
                 return CheckIfError(data);
             }
 
