@@ -1411,23 +1411,23 @@ namespace win_iap_ymodem
             // Bytes 4 and 5 are a signed big-endian 16-bit value in tenths. For example, 02 9A is
             // 666, shown as 66.6, and FF F6 is -10, shown as -1.0.
             float val = (short)((datas[4] << 8) | datas[5]) / 10.0f;
-            float val1 = 0;
-            float val2 = 0;
+            float lower = 0;
+            float upper = 0;
 
             // Byte 6 is the score level unless the frame is long enough to carry a range, in which
             // case bytes 6–7 belong to the range.
             string score = BinaryConverterHelper.Byty2Hex(datas[6]);
-            // Frames of 24 or 46 bytes keep val1 and val2 at 0 and take the score from byte 6.
+            // Frames of 24 or 46 bytes keep lower and upper at 0 and take the score from byte 6.
             if (datas.Length == 24 || datas.Length == 46)
             {
                 //反应命令
             }
             else if (datas.Length > 9)
             {
-                // val1, which is printed first, comes from bytes 8–9, and val2 comes from bytes
+                // lower, which is printed first, comes from bytes 8–9, and upper comes from bytes
                 // 6–7. Both are unsigned tenths, so 00 64 gives 10.0.
-                val1 = ((datas[8] << 8) | datas[9]) / 10.0f;
-                val2 = ((datas[6] << 8) | datas[7]) / 10.0f;
+                lower = ((datas[8] << 8) | datas[9]) / 10.0f;
+                upper = ((datas[6] << 8) | datas[7]) / 10.0f;
                 // From here the score is no longer read from the frame; it becomes the text
                 // Byty2Hex gives for 255.
                 score = BinaryConverterHelper.Byty2Hex(255);
@@ -1440,41 +1440,41 @@ namespace win_iap_ymodem
             {
                 case 0:
                     {
-                        ButMark.AppendText($"体脂肪率：[{val.ToString("f1")}%];指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"体脂肪率：[{val.ToString("f1")}%];指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 1:
                     {
-                        ButMark.AppendText($"体水分率：[{val.ToString("f1")}%]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"体水分率：[{val.ToString("f1")}%]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 2:
                     {
-                        ButMark.AppendText($"骨骼肌率：[{val.ToString("f1")}%]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"骨骼肌率：[{val.ToString("f1")}%]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 3:
                     {
-                        ButMark.AppendText($"内脏脂肪：[{val.ToString("f1")} ]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"内脏脂肪：[{val.ToString("f1")} ]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 4:
                     {
-                        ButMark.AppendText($"体格指数：[{val.ToString("f1")} ]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"体格指数：[{val.ToString("f1")} ]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 5:
                     {
                         // Multiplying by 10 undoes the tenths scaling, so the raw integer is
                         // shown. A raw value of 1450 is read as 145.0 and displayed as 1450 Kcal.
-                        val1 = val1 * 10;
-                        val2 = val2 * 10;
-                        ButMark.AppendText($"基础代谢：[{(val * 10).ToString("f0")}Kcal]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f0")} ,{val2.ToString("f0")}]; \r\n");
+                        lower = lower * 10;
+                        upper = upper * 10;
+                        ButMark.AppendText($"基础代谢：[{(val * 10).ToString("f0")}Kcal]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f0")} ,{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 6:
                     {
-                        ButMark.AppendText($"骨矿含量：[{val.ToString("f1")}kg]; 指标：[{GetScoreStr(score)}]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"骨矿含量：[{val.ToString("f1")}kg]; 指标：[{GetScoreStr(score)}]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 7:
@@ -1491,12 +1491,12 @@ namespace win_iap_ymodem
                     break;
                 case 9:
                     {
-                        ButMark.AppendText($"去脂体重：[{(val).ToString("f1")}kg]; 正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"去脂体重：[{(val).ToString("f1")}kg]; 正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 10:
                     {
-                        ButMark.AppendText($"细胞外液：[{(val).ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"细胞外液：[{(val).ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 11:
@@ -1506,7 +1506,7 @@ namespace win_iap_ymodem
                     break;
                 case 12:
                     {
-                        ButMark.AppendText($"体重    ：[{(val).ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"体重    ：[{(val).ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 13:
@@ -1516,177 +1516,177 @@ namespace win_iap_ymodem
                     break;
                 case 14:
                     {
-                        ButMark.AppendText($"细胞内液：[{(val).ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"细胞内液：[{(val).ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 15:
                     {
-                        ButMark.AppendText($"脂肪重量：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"脂肪重量：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 16:
                     {
-                        ButMark.AppendText($"总水分  ：[{(val).ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"总水分  ：[{(val).ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 17:
                     {
-                        ButMark.AppendText($"蛋白质  ：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"蛋白质  ：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 18:
                     {
-                        ButMark.AppendText($"无机盐  ：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"无机盐  ：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 19:
                     {
-                        ButMark.AppendText($"右手脂肪：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手脂肪：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 20:
                     {
-                        ButMark.AppendText($"左手脂肪：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手脂肪：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 21:
                     {
-                        ButMark.AppendText($"躯干脂肪：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干脂肪：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 22:
                     {
-                        ButMark.AppendText($"右脚脂肪：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚脂肪：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 23:
                     {
-                        ButMark.AppendText($"左脚脂肪：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚脂肪：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 24:
                     {
-                        ButMark.AppendText($"右手肌肉：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手肌肉：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 25:
                     {
-                        ButMark.AppendText($"左手肌肉：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手肌肉：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 26:
                     {
-                        ButMark.AppendText($"躯干肌肉：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干肌肉：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 27:
                     {
-                        ButMark.AppendText($"右脚肌肉：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚肌肉：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 28:
                     {
-                        ButMark.AppendText($"左脚肌肉：[{(val).ToString("f1")}kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚肌肉：[{(val).ToString("f1")}kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 29:
                     {
-                        ButMark.AppendText($"右手脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 30:
                     {
-                        ButMark.AppendText($"左手脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 31:
                     {
-                        ButMark.AppendText($"躯干脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 32:
                     {
-                        ButMark.AppendText($"右脚脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 33:
                     {
-                        ButMark.AppendText($"左脚脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚脂肪百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 34:
                     {
-                        ButMark.AppendText($"右手肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 35:
                     {
-                        ButMark.AppendText($"左手肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 36:
                     {
-                        ButMark.AppendText($"躯干肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 37:
                     {
-                        ButMark.AppendText($"右脚肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 38:
                     {
-                        ButMark.AppendText($"左脚肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚肌肉百分比：[{val.ToString("f1")}%];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 39:
                     {
-                        ButMark.AppendText($"右手FFM：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手FFM：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 40:
                     {
-                        ButMark.AppendText($"左手FFM：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手FFM：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 41:
                     {
-                        ButMark.AppendText($"躯干FFM：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干FFM：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 42:
                     {
-                        ButMark.AppendText($"右脚FFM：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚FFM：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 43:
                     {
-                        ButMark.AppendText($"左脚FFM：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚FFM：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 44:
                     {
-                        ButMark.AppendText($"右手水分：[{val.ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右手水分：[{val.ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 45:
                     {
-                        ButMark.AppendText($"左手水分：[{val.ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左手水分：[{val.ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 46:
                     {
-                        ButMark.AppendText($"躯干水分：[{val.ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"躯干水分：[{val.ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 47:
                     {
-                        ButMark.AppendText($"右脚水分：[{val.ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"右脚水分：[{val.ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 48:
                     {
-                        ButMark.AppendText($"左脚水分：[{val.ToString("f1")}L];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"左脚水分：[{val.ToString("f1")}L];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 49:
@@ -1694,59 +1694,59 @@ namespace win_iap_ymodem
                         // The raw integer is printed after "0.". A raw value of 385 becomes 38.5,
                         // times 10 gives 385, and it is shown as 0.385.
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"右手细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"右手细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 50:
                     {
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"左手细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"左手细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 51:
                     {
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"躯干细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"躯干细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 52:
                     {
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"右脚细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"右脚细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 53:
                     {
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"左脚细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"左脚细胞外水分比率：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 60:
                     {
-                        ButMark.AppendText($"肌肉量：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"肌肉量：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 61:
                     {
-                        ButMark.AppendText($"骨骼肌：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"骨骼肌：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 62:
                     {
                         val *= 10;
-                        val1 *= 10;
-                        val2 *= 10;
-                        ButMark.AppendText($"腰臀比WHR：[0.{val.ToString("f0")}];  正常范围：[0.{val1.ToString("f0")} ,0.{val2.ToString("f0")}]; \r\n");
+                        lower *= 10;
+                        upper *= 10;
+                        ButMark.AppendText($"腰臀比WHR：[0.{val.ToString("f0")}];  正常范围：[0.{lower.ToString("f0")} ,0.{upper.ToString("f0")}]; \r\n");
                     }
                     break;
                 case 63:
@@ -1757,27 +1757,27 @@ namespace win_iap_ymodem
                     break;
                 case 70:
                     {
-                        ButMark.AppendText($"标准体重：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"标准体重：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 71:
                     {
-                        ButMark.AppendText($"目标体重：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"目标体重：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 72:
                     {
-                        ButMark.AppendText($"体重控制：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"体重控制：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 73:
                     {
-                        ButMark.AppendText($"脂肪控制：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"脂肪控制：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 case 74:
                     {
-                        ButMark.AppendText($"肌肉控制：[{val.ToString("f1")}Kg];  正常范围：[{val1.ToString("f1")} ,{val2.ToString("f1")}]; \r\n");
+                        ButMark.AppendText($"肌肉控制：[{val.ToString("f1")}Kg];  正常范围：[{lower.ToString("f1")} ,{upper.ToString("f1")}]; \r\n");
                     }
                     break;
                 default:
